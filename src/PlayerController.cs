@@ -552,7 +552,7 @@ public class PlayerController : MonoBehaviour
 
         if (tempNum.Length > maxNumDigit)
         {
-            tempNum = tempNum.Substring(1, maxNumDigit);
+            tempNum = tempNum.Substring(tempNum.Length - maxNumDigit);
         }
 
         temp = int.Parse(tempNum);
