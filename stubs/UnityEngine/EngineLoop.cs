@@ -3,7 +3,6 @@
 // coroutines on scaled game time, copies objects for Instantiate and destroys at the end of a frame.
 // No rendering, sound or physics.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -213,14 +212,18 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (KeyValuePair<object, object> pair in map)
             {
-                for (Type type = pair.Key.GetType(); pair.Key is Component && type != null; type = type.BaseType)
+                if (!(pair.Key is Component))
+                {
+                    continue;
+                }
+                for (Type type = pair.Key.GetType(); type != null; type = type.BaseType)
                 {
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public
                         | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        object value = field.GetValue(pair.Key);
                         if (field.IsPublic || field.DeclaringType.Assembly != typeof(EngineLoop).Assembly)
                         {
+                            object value = field.GetValue(pair.Key);
                             field.SetValue(pair.Value, value != null && map.TryGetValue(value, out object mapped) ? mapped : value);
                         }
                     }
