@@ -66,6 +66,15 @@ public class GameTests
     }
 
     /// <summary>
+    /// Catches the pieces, then the box shows what is expected.
+    /// </summary>
+    static void Box(string expected, params string[] items)
+    {
+        Catch(items);
+        Assert.Equal(expected, Text("GameText"));
+    }
+
+    /// <summary>
     /// The newest level banner's text.
     /// </summary>
     static string Banner()
@@ -100,14 +109,10 @@ public class GameTests
     {
         Run("click Menu StartGame 2");
         Player.goal = 5;
-        Catch("3", "3");
-        Assert.Equal("6", Text("GameText"));
-        Catch("2");
-        Assert.Equal("4", Text("GameText"));
-        Catch("mul");
-        Assert.Equal("4 x", Text("GameText"));
-        Catch("2");
-        Assert.Equal("8", Text("GameText"));
+        Box("6", "3", "3");
+        Box("4", "2");
+        Box("4 x", "mul");
+        Box("8", "2");
         // The operator was used once: above the goal the next number is subtracted again.
         Catch("3");
         Assert.Equal("SCORE: 5", Text("ScoreText"));
@@ -126,20 +131,15 @@ public class GameTests
     {
         Run("click Menu StartGame 1");
         Player.goal = 46;
-        Catch("plu");
-        Assert.Equal("0", Text("GameText"));
-        Catch("1", "2", "3");
-        Assert.Equal("23", Text("GameText"));
-        Catch("mul");
-        Assert.Equal("23 x", Text("GameText"));
-        Catch("2");
-        Assert.Equal("23 x 2 = 46", Text("GameText"));
+        Box("0", "plu");
+        Box("23", "1", "2", "3");
+        Box("23 x", "mul");
+        Box("23 x 2 = 46", "2");
         Assert.Equal("SCORE: 46", Text("ScoreText"));
 
         // A left number alone meets the goal too.
         Player.goal = 67;
-        Catch("7");
-        Assert.Equal("67", Text("GameText"));
+        Box("67", "7");
         Assert.Equal("SCORE: 113", Text("ScoreText"));
         Assert.Equal(3, Player.level);
     }
@@ -150,13 +150,10 @@ public class GameTests
         Run("click Menu StartGame 1");
         Player.goal = 99;
         // Division keeps the whole part.
-        Catch("7", "div", "2");
-        Assert.Equal("7 ÷ 2 = 3", Text("GameText"));
+        Box("7 ÷ 2 = 3", "7", "div", "2");
         // After a three-digit answer, a caught number keeps only the last two digits.
-        Catch("2", "5", "mul", "4");
-        Assert.Equal("25 x 4 = 100", Text("GameText"));
-        Catch("3");
-        Assert.Equal("3", Text("GameText"));
+        Box("25 x 4 = 100", "2", "5", "mul", "4");
+        Box("3", "3");
     }
 
     [Fact]
@@ -194,8 +191,7 @@ public class GameTests
         Assert.Equal(12, PlayerPrefs.GetInt("HighScore_3", 0));
         Assert.Equal("BEST: 12", Text("HighScore"));
         float timeLeft = Timer.timerInstance.timeLeft;
-        Catch("5");
-        Assert.Equal("0", Text("GameText"));
+        Box("0", "5");
         Assert.False(Shown("gameOverPanel"));
         Run("wait 1");
         Assert.True(Shown("gameOverPanel"));
@@ -211,13 +207,11 @@ public class GameTests
         Run("click Menu Continue");
         Assert.True(Heart(1));
         Assert.False(Heart(2));
-        Catch("2");
-        Assert.Equal("0", Text("GameText"));
+        Box("0", "2");
         float timeLeft = Timer.timerInstance.timeLeft;
         Run("wait 3");
         Assert.True(Timer.timerInstance.timeLeft < timeLeft);
-        Catch("2");
-        Assert.Equal("2", Text("GameText"));
+        Box("2", "2");
         Run("hit player obstacle", "wait 1.1", "click PlayAd ShowAd");
         Assert.False(Shown("continuePanel"));
         Assert.True(Shown("gameOverPanel"));
@@ -432,8 +426,7 @@ public class GameTests
         Assert.False(Timer.timerInstance.timePaused);
         Assert.Equal(1f, Player.timeScale);
         Assert.False(Shown("boss(Clone)"));
-        Catch("6");
-        Assert.Equal("6", Text("GameText"));
+        Box("6", "6");
     }
 
     [Fact]
