@@ -6,8 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start: `dotnet run --project example [WIDTH HEIGHT]` builds the scene and reads a player's
-/// commands from standard input, one a line, each acting within a frame of game time.
+/// The start: `dotnet run --project example [WIDTH HEIGHT [SEED]]` builds the scene and reads a
+/// player's commands from standard input, one a line, each acting within a frame of game time.
+/// A seed makes the game's random draws the same at every start.
 /// </summary>
 public static class GameCommands
 {
@@ -106,26 +107,19 @@ public static class GameCommands
         List<object> receivers = new List<object>(target.GetComponents<Component>()) { target };
         foreach (object receiver in receivers)
         {
-            for (Type type = receiver.GetType(); type != null; type = type.BaseType)
+            MethodInfo method = EngineLoop.Method(receiver, methodName, argument == null ? 0 : 1);
+            if (method != null)
             {
-                foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public
-                    | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                try
                 {
-                    ParameterInfo[] parameters = method.GetParameters();
-                    if (method.Name == methodName && parameters.Length == (argument == null ? 0 : 1))
-                    {
-                        try
-                        {
-                            method.Invoke(receiver, argument == null ? null
-                                : new[] { Convert.ChangeType(argument, parameters[0].ParameterType, CultureInfo.InvariantCulture) });
-                        }
-                        catch (Exception error)
-                        {
-                            Console.WriteLine((error.InnerException ?? error).Message);
-                        }
-                        return true;
-                    }
+                    method.Invoke(receiver, argument == null ? null
+                        : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
                 }
+                catch (Exception error)
+                {
+                    Console.WriteLine((error.InnerException ?? error).Message);
+                }
+                return true;
             }
         }
         return false;
@@ -162,7 +156,7 @@ public static class GameCommands
                 Console.WriteLine(shown.name + ": " + shown.GetComponent<Text>().text);
             }
         }
-        Console.WriteLine("panels: " + string.Join(" ", Array.FindAll(GameScene.Panels, p => Find(p, false) != null)));
+        Console.WriteLine("panels: " + string.Join(" ", Array.FindAll(GameScene.Panels, p => live.Exists(o => o.name == p))));
         Console.WriteLine("hearts: " + string.Join(" ", live.FindAll(o => o.name.StartsWith("heart") && o.GetComponent<SpriteRenderer>().enabled).ConvertAll(o => o.name)));
         foreach (GameObject shown in live.FindAll(o => o.GetComponent<Camera>() != null))
         {

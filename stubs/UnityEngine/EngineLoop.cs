@@ -138,26 +138,38 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls a method of that name, private ones and those of base classes too, with the value
-        /// when it takes one; what it throws is logged, as the engine does, and the frame goes on.
+        /// The target's method of that name and number of parameters, private ones and those of base
+        /// classes too; null when there is none.
         /// </summary>
-        public static object Call(object target, string methodName, object value)
+        public static MethodInfo Method(object target, string methodName, int parameters)
         {
             for (Type type = target.GetType(); type != null; type = type.BaseType)
             {
                 foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public
                     | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    int count = method.GetParameters().Length;
-                    if (method.Name == methodName && count <= 1)
+                    if (method.Name == methodName && method.GetParameters().Length == parameters)
                     {
-                        object result = null;
-                        Guard(() => { result = method.Invoke(target, count == 0 ? null : new[] { value }); return true; });
-                        return result;
+                        return method;
                     }
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Calls the method of that name, with the value when one is given; what it throws is logged,
+        /// as the engine does, and the frame goes on.
+        /// </summary>
+        public static object Call(object target, string methodName, object value)
+        {
+            MethodInfo method = Method(target, methodName, value == null ? 0 : 1);
+            object result = null;
+            if (method != null)
+            {
+                Guard(() => { result = method.Invoke(target, value == null ? null : new[] { value }); return true; });
+            }
+            return result;
         }
 
         internal static void Destroy(GameObject gone)
