@@ -141,6 +141,7 @@ public class AlienShipScript : MonoBehaviour
         expAnim2.transform.position = transform.position;
 
         this.hitPoints--;
+        healthbar.rectTransform.localScale = new Vector3(hitPoints / 3f, 1, 1);
 
         if (hitPoints <= 0)
         {

@@ -22,9 +22,7 @@ public class PixelPerfectCamera : MonoBehaviour {
             // orthographicSize 810.
             scale = (float)Screen.height / (float)nativeResolution.y;
            
-            // Multiplied rather than assigned, so the static value compounds if Awake runs again
-            // in the same session.
-            pixelsToUnits *= scale;
+            pixelsToUnits = scale;
 
             // Set the camera’s orthographic size
             camera.orthographicSize = (Screen.height / 2.0f) / pixelsToUnits;

@@ -171,6 +171,9 @@ public class PlayerController : MonoBehaviour
         operation = string.Empty;
         tempNum = string.Empty;
         symbol = string.Empty;
+        phase1 = true;
+        phase2 = false;
+        phase3 = false;
 
         level = 1;
         Timer.timerInstance.timePaused = false;

@@ -373,7 +373,6 @@ public class GameTests
         GameScene.Load(1920, 1080);
         Assert.Equal(0.3125f, Camera.main.rect.x, 3);
         Assert.Equal(0.375f, Camera.main.rect.width, 3);
-        PixelPerfectCamera.pixelsToUnits = 1f;
         GameScene.Load(1080, 2430);
         Assert.Equal(810f, GameCommands.Find("Pixel Camera", false).GetComponent<Camera>().orthographicSize, 2);
     }
@@ -413,7 +412,7 @@ public class GameTests
     {
         Run("click Menu StartGame 3", "wait 3.1", "hit player obstacle");
         Player.goal = 99;
-        Catch("4", "5");
+        Catch("4", "5", "plu");
         Run("wait 30");
         Assert.Equal(45, PlayerController.leftNum);
         Assert.Equal(2, PlayerController.hitPoints);
