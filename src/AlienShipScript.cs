@@ -79,7 +79,7 @@ public class AlienShipScript : MonoBehaviour
         // ship's object is destroyed.
         yield return new WaitForSeconds(Random.Range(0.6f, 3f));
 
-        GameObject balls = Instantiate(fireball, new Vector3(transform.position.x - 0.8f, transform.position.y, 0), Quaternion.identity);
+        Instantiate(fireball, new Vector3(transform.position.x - 0.8f, transform.position.y, 0), Quaternion.identity);
         
 
         StartCoroutine(SpawnFireballs());
@@ -99,15 +99,14 @@ public class AlienShipScript : MonoBehaviour
             this.hitPoints--;
 
             // Example: after one hit 2/3 ≈ 0.67, after two 0.33, after three 0.
-            float val = hitPoints / 3f;
-            healthbar.rectTransform.localScale = new Vector3(val, 1, 1);
+            healthbar.rectTransform.localScale = new Vector3(hitPoints / 3f, 1, 1);
 
             if (hitPoints <= 0)
             {
                 AudioManagerScript.audioScript.GetComponent<AudioSource>().PlayOneShot(AudioManagerScript.audioScript.gear, 1.0f);
-                GameObject ismIas = Instantiate(explosionAnimation);
-                ismIas.transform.localScale = new Vector3(2, 2, 1);
-                ismIas.transform.position = transform.position;
+                GameObject expAnim2 = Instantiate(explosionAnimation);
+                expAnim2.transform.localScale = new Vector3(2, 2, 1);
+                expAnim2.transform.position = transform.position;
                 Destroy(this.gameObject);
 
                 // The integer Random.Range excludes its maximum, so this gives 0 to 13. Tapping
