@@ -11,7 +11,7 @@ public class CameraAutoResize : MonoBehaviour
         // Example: with a 2/3 target, a 9:16 screen gives scaleheight ≈ 0.84. The view is then
         // full width and 84% high, centred between bars of about 8% each.
         float targetaspect = aspect1 / aspect2;
-        float windowaspect = (float) Screen.width / (float) Screen.height;
+        float windowaspect = (float) Screen.width / Screen.height;
         float scaleheight = windowaspect / targetaspect;
         Camera camera = GetComponent<Camera>();
 

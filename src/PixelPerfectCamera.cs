@@ -20,7 +20,7 @@ public class PixelPerfectCamera : MonoBehaviour {
         {
             // Example: a 2430-pixel-high screen gives scale 1.5, so pixelsToUnits becomes 1.5 and
             // orthographicSize 810.
-            scale = (float)Screen.height / (float)nativeResolution.y;
+            scale = Screen.height / nativeResolution.y;
            
             pixelsToUnits = scale;
 

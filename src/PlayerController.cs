@@ -232,7 +232,7 @@ public class PlayerController : MonoBehaviour
 
     void ShakeAnim()
     {
-        GameObject temp = Instantiate(bg) as GameObject;
+        GameObject temp = Instantiate(bg);
         temp.transform.position = transform.position;
         _bgList.Add(temp);
     }
@@ -294,7 +294,7 @@ public class PlayerController : MonoBehaviour
                 CheckForHighscore(score);
                 Timer.timerInstance.timePaused = true;
 
-                GameObject hit = Instantiate(explosionAnimation) as GameObject;
+                GameObject hit = Instantiate(explosionAnimation);
                 hit.transform.localScale = new Vector3(4f, 4f, 1f);
                 hit.transform.position = transform.position;
                 
@@ -703,13 +703,13 @@ public class PlayerController : MonoBehaviour
     void levelAnimate(string message)
     {
         rsLevelText.text = message;
-        GameObject temp1 = Instantiate(rsLevelAnimation) as GameObject;
+        GameObject temp1 = Instantiate(rsLevelAnimation);
         temp1.transform.SetParent(GameObject.Find("Canvas").transform, false);
         // Both banners are placed in world coordinates after parenting to the canvas.
         temp1.transform.position = new Vector3(0f, -1.5258f, 0f);
 
         lsLevelText.text = message;
-        GameObject temp2 = Instantiate(lsLevelAnimation) as GameObject;
+        GameObject temp2 = Instantiate(lsLevelAnimation);
         temp2.transform.SetParent(GameObject.Find("Canvas").transform, false);
         temp2.transform.position = new Vector3(0f, -8.6553f, 0f);
     }
@@ -777,7 +777,7 @@ public class PlayerController : MonoBehaviour
 
     public void SpawnBoss()
     {
-        GameObject temp = Instantiate(boss) as GameObject;
+        GameObject temp = Instantiate(boss);
         temp.transform.position = new Vector3(0f, 7f, 0f);
     }
 
