@@ -42,8 +42,8 @@ public class AudioManagerScript : MonoBehaviour
     /// <summary>
     /// Both settings are global and apply to every AudioSource at once.
     /// </summary>
-    public void AudioControl(bool x, float y){
-        AudioListener.pause = x;
-        AudioListener.volume = y;
+    public void AudioControl(bool pause, float volume){
+        AudioListener.pause = pause;
+        AudioListener.volume = volume;
     }
 }
