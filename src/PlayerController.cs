@@ -787,7 +787,6 @@ public class PlayerController : MonoBehaviour
     public void AddSpareParts(int newparts)
     {
         int nows = PlayerPrefs.GetInt("spareparts", 0);
-        int after = nows + newparts;
-        PlayerPrefs.SetInt("spareparts", after);
+        PlayerPrefs.SetInt("spareparts", nows + newparts);
     }
 }
